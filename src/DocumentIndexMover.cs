@@ -52,6 +52,7 @@ namespace PlusWorkflowModule
                     // Replaced on every batch open. Closing or termination events before any batch
                     // open find it null, and the exception is caught and logged below.
                     ini = new IniFile(string.Format("{0}/config.ini", path));
+                    sMovedIndexName = ini.IniSafeReadValue("DocumentIndexMover", "nazwaIndeksu");
 
                     if (DEBUGMSG)
                         MessageBox.Show("Start:");
@@ -91,6 +92,16 @@ namespace PlusWorkflowModule
                 SystemLogger.logError("ActionEvent:" + ex.StackTrace, logger);
                 Cancel = 0;
             }
+        }
+
+        private void InitControls()
+        {
+            Kofax.AscentCaptureModule.IndexField oField = m_oMyApp.ActiveBatch.ActiveDocument.IndexFields[sMovedIndexName];
+            string sStored = ini.IniReadValue(sMovedIndexName, "wartosc");
+            if (String.IsNullOrEmpty(oField.Value) && sStored != "")
+                oField.Value = sStored;
+            else
+                ini.IniWriteValue(sMovedIndexName, "wartosc", oField.Value);
         }
     }
 }
