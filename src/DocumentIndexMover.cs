@@ -30,6 +30,7 @@ namespace PlusWorkflowModule
         {
             try
             {
+            Cancel = 0;
             switch ((Kofax.AscentCaptureModule.KfxOcxEvent)EventNumber)
             {
                 case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventBatchOpened:
@@ -81,8 +82,6 @@ namespace PlusWorkflowModule
                 case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventDocumentClosing:
                     break;               
             }
-            	// Reached for every event, including those that set Cancel inside the switch.
-            	Cancel = 0;
             }
             catch (Exception ex)
             {

@@ -102,5 +102,12 @@ namespace PlusWorkflowModule.Tests
         {
             Assert.Equal(0, Send(KfxOcxEvent.KfxOcxEventBatchClosing));
         }
+
+        [Fact]
+        public void OnlyAppExitingAsksToCancel()
+        {
+            Assert.Equal(1, Send(KfxOcxEvent.KfxOcxEventAppExiting));
+            Assert.Equal(0, Send(KfxOcxEvent.KfxOcxEventDocumentClosing));
+        }
     }
 }

@@ -31,5 +31,13 @@ namespace PlusWorkflowModule.Tests
             Assert.True(ini.IniReadBoolValue("S", "lower"));
             Assert.False(ini.IniReadBoolValue("S", "upper"));
         }
+
+        [Fact]
+        public void DeleteAllLeavesTheFileEmpty()
+        {
+            ini.IniWriteValue("NrSprawy", "wartosc", "A1");
+            ini.IniDeleteAll();
+            Assert.Equal("", File.ReadAllText(ini.Path));
+        }
     }
 }

@@ -73,7 +73,7 @@ namespace PlusWorkflowModule.Control
         {
             FileInfo ini_file = new FileInfo(this.Path);
             if (ini_file.Length != 0)
-                resetFile(this.Path);
+                File.WriteAllText(this.Path, "");
         }
 
         private static void resetFile(string path)
