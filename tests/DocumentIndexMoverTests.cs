@@ -95,6 +95,7 @@ namespace PlusWorkflowModule.Tests
             Assert.Equal(0, iCancel);
             Assert.Contains("Brak wartości dla klucza \"nazwaIndeksu\" w sekcji \"DocumentIndexMover\"", sLogged);
             Assert.Equal("", Open(""));
+            Assert.Equal(0, Send(KfxOcxEvent.KfxOcxEventBatchClosing));
         }
 
         [Fact]

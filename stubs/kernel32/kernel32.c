@@ -94,13 +94,14 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 }
 
 /* Replaces the key's value, adds the key, or the section with the key, where missing, and
-   deletes the key when val is NULL. Every other line stays. */
+   deletes the key when val is NULL. Every other line stays. With no section it writes nothing
+   and gives 0. */
 long WritePrivateProfileString(const char *section, const char *key, const char *val,
                                const char *filePath)
 {
     char *text = readAll(filePath), *buf = malloc(strlen(text) + 1), *line, *end, *name, *value;
     int inSection = 0, done = val == NULL, kind;
-    FILE *f = fopen(filePath, "wb");
+    FILE *f = section ? fopen(filePath, "wb") : NULL;
     for (line = text; f && *line; line = end)
     {
         end = lineEnd(line);
