@@ -72,12 +72,13 @@ static char *lineEnd(char *line)
 int GetPrivateProfileString(const char *section, const char *key, const char *def, char *retVal,
                             int size, const char *filePath)
 {
-    char *text = readAll(filePath), *buf = malloc(strlen(text) + 1), *line, *name, *value;
+    char *text = readAll(filePath), *buf = malloc(strlen(text) + 1), *line, *end, *name, *value;
     const char *found = def;
     int inSection = 0, kind, n;
-    for (line = text; *line && found == def; line = lineEnd(line))
+    for (line = text; *line && found == def; line = end)
     {
-        kind = parse(line, lineEnd(line) - line, buf, &name, &value);
+        end = lineEnd(line);
+        kind = parse(line, end - line, buf, &name, &value);
         if (kind == 1)
             inSection = strcasecmp(name, section) == 0;
         else if (kind == 2 && inSection && strcasecmp(name, key) == 0)
