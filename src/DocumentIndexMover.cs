@@ -33,7 +33,7 @@ namespace PlusWorkflowModule
             Cancel = 0;
             switch ((Kofax.AscentCaptureModule.KfxOcxEvent)EventNumber)
             {
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventBatchOpened:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventBatchOpened:
                     if (DEBUGMSG)
                         MessageBox.Show("KfxOcxEventBatchOpened");
 
@@ -58,18 +58,18 @@ namespace PlusWorkflowModule
                     if (DEBUGMSG)
                         MessageBox.Show("Start:");
                     break;
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventBatchClosing:
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventSystemTermination:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventBatchClosing:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventSystemTermination:
                     if (DEBUGMSG)
                         MessageBox.Show("KfxOcxEventBatchClosing");
                     // Clears the stored value under the section named by sMovedIndexName, keeping
                     // the key.
                     ini.IniWriteValue(sMovedIndexName, "wartosc", "");
                     break;
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventAppExiting:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventAppExiting:
                     Cancel = 1;
                     break;
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventDocumentOpened:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventDocumentOpened:
                     if (DEBUGMSG)
                         MessageBox.Show("KfxOcxEventDocumentOpened");
 
@@ -79,7 +79,7 @@ namespace PlusWorkflowModule
 
                     SystemLogger.logDebug("KfxOcxEventDocumentOpened OK", logger);
                     break;
-                case (Kofax.AscentCaptureModule.KfxOcxEvent)Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventDocumentClosing:
+                case Kofax.AscentCaptureModule.KfxOcxEvent.KfxOcxEventDocumentClosing:
                     break;               
             }
             }
