@@ -16,7 +16,7 @@ namespace PlusWorkflowModule.Control
         {
             Path = INIPath;
             // Creates an empty file only when none exists. An existing file is left untouched.
-            resetFile(Path);
+            createFileIfMissing(Path);
         }
 
         [DllImport("kernel32")]
@@ -76,7 +76,7 @@ namespace PlusWorkflowModule.Control
                 File.WriteAllText(this.Path, "");
         }
 
-        private static void resetFile(string path)
+        private static void createFileIfMissing(string path)
         {
             if (!File.Exists(path))
             {
